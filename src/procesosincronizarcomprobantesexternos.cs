@@ -38,6 +38,20 @@ namespace GeneXus.Programs {
          dsDefault = context.GetDataStore("Default");
       }
 
+      public static int Main( string[] args )
+      {
+         try
+         {
+            new procesosincronizarcomprobantesexternos().execute( long.Parse( args[0])) ;
+            return 0 ;
+         }
+         catch ( Exception e )
+         {
+            GXUtil.SaveToEventLog( "Design", e);
+            return 1 ;
+         }
+      }
+
       public void release( )
       {
       }
@@ -94,10 +108,9 @@ namespace GeneXus.Programs {
             A320SucursalCodDgiSuc = P00CE2_A320SucursalCodDgiSuc[0];
             A51SucursalId = P00CE2_A51SucursalId[0];
             A1EmpresaId = P00CE2_A1EmpresaId[0];
-            // A320SucursalCodDgiSuc is an out argument here, so the value just read from the
-            // cursor is overwritten by the callee before the routing below; A51SucursalId, by
-            // contrast, keeps the cursor value.
-            new obtenerfacturasexternasasicnronizar(context ).execute(  AV8empresaid,  out  AV11EmpresaRUC,  out  A320SucursalCodDgiSuc,  out  AV10ContenidoSobre,  out  AV23ColFEFacturaIdUnico,  out  AV13existe) ;
+            // A320SucursalCodDgiSuc is passed by ref: the callee filters its query by the value
+            // just read from the cursor and hands it back unchanged for the routing below.
+            new obtenerfacturasexternasasicnronizar(context ).execute(  AV8empresaid, ref  AV11EmpresaRUC, ref  A320SucursalCodDgiSuc, ref  AV10ContenidoSobre, ref  AV23ColFEFacturaIdUnico, ref  AV13existe) ;
             System.Console.WriteLine("EmpresaRUC :");
             System.Console.WriteLine(StringUtil.Str( AV11EmpresaRUC, 12, 0));
             // AV13existe gates both the upload and the status query; when it is false, nothing is
