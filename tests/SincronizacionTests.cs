@@ -73,12 +73,12 @@ public class SincronizacionTests
       Assert.True(existe);
       Assert.Equal(RucOtro, ruc);
       Assert.Equal(new object[] { "YA-ASIGNADO", Id(42) }, (GxSimpleCollection)ids);
-      Assert.Equal(new object[] { null, "YA-ASIGNADO", Id(42) }, Ids().Skip(1).Select( r => r[1] as string));
+      Assert.Equal(new object[] { null, null, "YA-ASIGNADO", Id(42) }, Ids().Select( r => r[1] as string));
       List<XElement> adendas = XElement.Parse(sobre).Elements("CFE_Adenda").ToList();
       Assert.Equal(new[] { "YA-ASIGNADO", Id(42) }, adendas.Select( a => (string)a.Element("FEIDUnico")));
       Assert.Equal("(b)nota(/b)", (string)adendas[1].Element("Adenda"));
       XNamespace dgi = "http://cfe.dgi.gub.uy";
-      Assert.Equal("42", (string)adendas[1].Element(dgi + "CFE").Element(dgi + "eTck"));
+      Assert.Equal(new[] { "41", "42" }, adendas.Select( a => (string)a.Element(dgi + "CFE").Element(dgi + "eTck")));
 
       codDgiSuc = 9;
       new obtenerfacturasexternasasicnronizar().execute(1, ref ruc, ref codDgiSuc, ref sobre, ref ids, ref existe);

@@ -283,7 +283,7 @@ namespace GeneXus.Data.NTier
 namespace GeneXus.Data.NTier.ADO
 {
    /// <summary>One row read by a ForEachCursor; columns count from 1.</summary>
-   public class RowGetter : IFieldGetter
+   internal class RowGetter : IFieldGetter
    {
       readonly object[] row;
       bool lastWasNull;
@@ -311,7 +311,7 @@ namespace GeneXus.Data.NTier.ADO
    }
 
    /// <summary>Binds each value to the :name placeholder that the cursor's ParDef at that position names.</summary>
-   public class ParameterSetter : IFieldSetter
+   internal class ParameterSetter : IFieldSetter
    {
       readonly NpgsqlCommand command;
       readonly Object[] parameters;
