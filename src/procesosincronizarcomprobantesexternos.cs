@@ -100,14 +100,18 @@ namespace GeneXus.Programs {
       {
          /* Using cursor P00CE2 */
          pr_default.execute(0);
-         // The cursor reads every Sucursal row, ordered by EmpresaId then SucursalId, with no
-         // filter on the requested company; A1EmpresaId is loaded but never compared with
-         // AV8empresaid, so the body runs once per branch row in the table.
+         // The cursor reads every Sucursal row, ordered by EmpresaId then SucursalId; the rows
+         // of other companies are skipped below, so the body runs once per branch of AV8empresaid.
          while ( (pr_default.getStatus(0) != 101) )
          {
             A320SucursalCodDgiSuc = P00CE2_A320SucursalCodDgiSuc[0];
             A51SucursalId = P00CE2_A51SucursalId[0];
             A1EmpresaId = P00CE2_A1EmpresaId[0];
+            if ( A1EmpresaId != AV8empresaid )
+            {
+               pr_default.readNext(0);
+               continue;
+            }
             // A320SucursalCodDgiSuc is passed by ref: the callee filters its query by the value
             // just read from the cursor and hands it back unchanged for the routing below.
             new obtenerfacturasexternasasicnronizar(context ).execute(  AV8empresaid, ref  AV11EmpresaRUC, ref  A320SucursalCodDgiSuc, ref  AV10ContenidoSobre, ref  AV23ColFEFacturaIdUnico, ref  AV13existe) ;
@@ -119,8 +123,11 @@ namespace GeneXus.Programs {
             {
                new prcdebugfile(context ).execute(  AV96Pgmname,  "Existe") ;
                // For this one RUC, the upload endpoint is chosen by SucursalId, 2 through 15, each
-               // with its own client object; any other SucursalId sends nothing but still proceeds
-               // to the status query with stale outputs.
+               // with its own client object; any other SucursalId sends nothing, and the outputs
+               // keep the blank values set here.
+               AV12error = false;
+               AV19outXML = "";
+               AV20SincErrorMsg = "";
                if ( AV11EmpresaRUC == 218861920010L )
                {
                   if ( A51SucursalId == 2 )
@@ -196,8 +203,9 @@ namespace GeneXus.Programs {
                }
                System.Console.WriteLine("EmpresaRUC2 :");
                System.Console.WriteLine(StringUtil.Str( AV11EmpresaRUC, 12, 0));
-               // AV12error, AV19outXML and AV20SincErrorMsg are fields, so when no branch above
-               // matched they still hold the previous row's results.
+               // AV12error, AV19outXML and AV20SincErrorMsg are fields, so they are blanked before
+               // the routing above; otherwise a row that no branch matched would show the previous
+               // row's results.
                if ( ! AV12error )
                {
                   new prcdebugfile(context ).execute(  AV96Pgmname,  "Sincronizando en forma correcta") ;
@@ -220,7 +228,9 @@ namespace GeneXus.Programs {
                System.Console.WriteLine("EmpresaRUC3 :");
                System.Console.WriteLine(StringUtil.Str( AV11EmpresaRUC, 12, 0));
                // The query endpoint is chosen by the same rules as the upload above, so a document
-               // is queried on the same branch service it was sent to.
+               // is queried on the same branch service it was sent to. The response is blanked first,
+               // so a row that no rule matches parses no answer instead of an earlier one.
+               AV19outXML = "";
                if ( AV11EmpresaRUC == 218861920010L )
                {
                   if ( A51SucursalId == 2 )
@@ -322,8 +332,8 @@ namespace GeneXus.Programs {
                // This prints AV77ConsultarDatosCFE before FromXml fills it, so it shows the
                // previous row's data, or an empty object on the first row.
                System.Console.WriteLine(AV77ConsultarDatosCFE.ToXml(false, true, "ConsultarDatosCFE", "cfe.facturacionElectronica.com.uy"));
-               // If AV19outXML was not refreshed by a matching branch above, this parses the
-               // previous response, and the stored invoices are updated from stale data.
+               // If no branch above matched, AV19outXML is blank, nothing parses and nothing is
+               // updated.
                AV77ConsultarDatosCFE.FromXml(AV19outXML, "");
                // Both arguments are passed by ref: the callee can alter the parsed response and
                // sets AV22pendientes to report whether documents remain pending.
@@ -331,9 +341,9 @@ namespace GeneXus.Programs {
                if ( ! AV22pendientes )
                {
                   // The whole process restarts in the same context when nothing is pending, and
-                  // each restart again walks every branch row; this is a recursive call with no
-                  // depth limit, so it only ends once a run sees no existing documents or
-                  // still-pending ones.
+                  // each restart again walks every branch row of the company; this is a recursive
+                  // call with no depth limit, so it only ends once a run sees no existing documents
+                  // or still-pending ones.
                   new procesosincronizarcomprobantesexternos(context ).execute(  AV8empresaid) ;
                }
             }

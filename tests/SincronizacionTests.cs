@@ -90,7 +90,8 @@ public class SincronizacionTests
    [Fact]
    public void ProgramSendsEachBranchsInvoicesToItsServiceAndMarksThemSynchronized( )
    {
-      Sql("INSERT INTO Sucursal VALUES (1, 2, 2), (1, 15, 15), (2, 1, 2), (2, 2, 3)");
+      // Company 0's branch 5, walked first, has the DGI code of company 1's branch 2.
+      Sql("INSERT INTO Sucursal VALUES (0, 5, 2), (1, 2, 2), (1, 15, 15), (2, 1, 2), (2, 2, 3)");
       for ( int cabId = 1; cabId <= 12; cabId++ )
          Factura(1, RucEspecial, 2, cabId);
       Factura(1, RucEspecial, 15, 13);
@@ -106,27 +107,46 @@ public class SincronizacionTests
       Assert.Equal(expected.OrderBy( k => k), server.Held.Keys.OrderBy( k => k));
    }
 
-   [Fact]
-   public void RejectedEnvelopeLeavesTheInvoiceUnsynchronizedAndPrintsTheServicesMessage( )
+   static string[] Output( long empresa )
    {
-      Sql("INSERT INTO Sucursal VALUES (3, 1, 2)");
-      Factura(3, RucOtro, 2, 1, adenda: "pan & manteca");
       TextWriter console = Console.Out;
       StringWriter output = new StringWriter();
       Console.SetOut(output);
       try
       {
-         new procesosincronizarcomprobantesexternos().execute(3);
+         new procesosincronizarcomprobantesexternos().execute(empresa);
       }
       finally
       {
          Console.SetOut(console);
       }
+      return output.ToString().Split(Environment.NewLine);
+   }
 
-      string[] lines = output.ToString().Split(Environment.NewLine);
+   [Fact]
+   public void RejectedEnvelopeLeavesTheInvoiceUnsynchronizedAndPrintsTheServicesMessage( )
+   {
+      Sql("INSERT INTO Sucursal VALUES (3, 1, 2)");
+      Factura(3, RucOtro, 2, 1, adenda: "pan & manteca");
+
+      string[] lines = Output(3);
       Assert.Contains("EntityName", lines[Array.IndexOf(lines, "Error en sincronización") + 1]);
       Assert.Equal((short)0, Ids()[0][2]);
       Assert.Empty(server.Held);
+   }
+
+   [Fact]
+   public void BranchWithoutServiceParsesNoEarlierBranchsAnswer( )
+   {
+      Sql("INSERT INTO Sucursal VALUES (5, 1, 2), (5, 2, 4)");
+      Factura(5, RucOtro, 2, 1);
+      Factura(5, RucOtro, 4, 2);
+
+      string[] lines = Output(5);
+
+      // Only branch 1's query gets an answer; DGI code 4 has no service.
+      Assert.Single(lines.Where( (line, i) => i > 0 && lines[i - 1] == "OUTXML" && line != ""));
+      Assert.Equal(new object[] { (short)1, (short)0 }, Ids().Select( r => r[2]));
    }
 
    static bool Actualizar( string respuestaXml )
