@@ -228,9 +228,8 @@ namespace GeneXus.Programs {
                System.Console.WriteLine("EmpresaRUC3 :");
                System.Console.WriteLine(StringUtil.Str( AV11EmpresaRUC, 12, 0));
                // The query endpoint is chosen by the same rules as the upload above, so a document
-               // is queried on the same branch service it was sent to. The response is blanked first,
-               // so a row that no rule matches parses no answer instead of an earlier one.
-               AV19outXML = "";
+               // is queried on the same branch service it was sent to; a row that no rule matches
+               // keeps the blank response set before the upload, and parses no earlier answer.
                if ( AV11EmpresaRUC == 218861920010L )
                {
                   if ( A51SucursalId == 2 )
