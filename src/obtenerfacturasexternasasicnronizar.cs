@@ -293,7 +293,6 @@ namespace GeneXus.Programs {
       {
          AV16FechaHoraActual = (DateTime)(DateTime.MinValue);
          AV34Pgmname = "";
-         scmdbuf = "";
          P00CD2_A542FEFacturaEstacionTrabajo = new string[] {""} ;
          P00CD2_n542FEFacturaEstacionTrabajo = new bool[] {false} ;
          P00CD2_A324FEFacturaSincronizada = new short[1] ;
@@ -369,7 +368,6 @@ namespace GeneXus.Programs {
       private long A3FECabId ;
       private long A169EmpresaRUC ;
       private string AV34Pgmname ;
-      private string scmdbuf ;
       private string A103FECabEstadoFactura ;
       private string GXt_char1 ;
       private DateTime AV16FechaHoraActual ;
@@ -400,10 +398,6 @@ namespace GeneXus.Programs {
       private string AV31FEAdenda ;
       private IGxDataStore dsCouldAPP ;
       private IGxDataStore dsDefault ;
-      private long aP1_EmpresaRUC ;
-      private short aP2_SucursalCodDgiSuc ;
-      private string aP3_ContenidoSobre ;
-      private IGxCollection aP4_ColFEFacturaIdUnico ;
       private bool aP5_existe ;
       private IDataStoreProvider pr_default ;
       private string[] P00CD2_A542FEFacturaEstacionTrabajo ;

@@ -378,7 +378,6 @@ namespace GeneXus.Programs {
       /// </summary>
       public override void initialize( )
       {
-         scmdbuf = "";
          P00CE2_A320SucursalCodDgiSuc = new short[1] ;
          P00CE2_A51SucursalId = new short[1] ;
          P00CE2_A1EmpresaId = new long[1] ;
@@ -441,7 +440,6 @@ namespace GeneXus.Programs {
       private long AV8empresaid ;
       private long A1EmpresaId ;
       private long AV11EmpresaRUC ;
-      private String scmdbuf ;
       private String AV96Pgmname ;
       private String GXt_char1 ;
       private bool AV13existe ;
