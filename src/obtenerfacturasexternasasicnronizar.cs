@@ -127,14 +127,12 @@ namespace GeneXus.Programs {
       private void executePrivate( )
       {
          AV16FechaHoraActual = DateTimeUtil.ServerNow( context, "DEFAULT");
-         GXt_char1 = AV10ContenidoSobre;
          new prcfechahoraastring(context ).execute(  AV16FechaHoraActual, out  GXt_char1) ;
          // The cover block carries fixed zeros for receiver, RUC, emitter and count. Only the date
          // is real. CantCFE stays 0 whatever number of invoices follows.
          AV10ContenidoSobre = "<EnvioCFE_Interno><Caratula><RutReceptor>0</RutReceptor><RUCEmisor>0</RUCEmisor><Idemisor>0</Idemisor><CantCFE>0</CantCFE><Fecha>" + StringUtil.Trim( GXt_char1) + "</Fecha></Caratula>";
          AV16FechaHoraActual = DateTimeUtil.ServerNow( context, "DEFAULT");
          new prcdebugfile(context ).execute(  AV34Pgmname, "Sincronizando Facturas con Servidor") ;
-         GXt_char1 = "";
          // The SINCRONIZARPARCIALES parameter is parsed into a short but is not read anywhere in
          // this method.
          new prcgetparm(context ).execute(  "SINCRONIZARPARCIALES", out  GXt_char1) ;
@@ -173,8 +171,6 @@ namespace GeneXus.Programs {
             n231FEHash = P00CD2_n231FEHash[0];
             A259FEQRLink = P00CD2_A259FEQRLink[0];
             n259FEQRLink = P00CD2_n259FEQRLink[0];
-            A169EmpresaRUC = P00CD2_A169EmpresaRUC[0];
-            A323EmpresaInstalacionID = P00CD2_A323EmpresaInstalacionID[0];
             A169EmpresaRUC = P00CD2_A169EmpresaRUC[0];
             AV35GXLvl12 = 1;
             new prcdebugfile(context ).execute(  AV34Pgmname, "Factura a sincronizar : ") ;
@@ -220,7 +216,6 @@ namespace GeneXus.Programs {
             // hand-built XML. Other fields (mail, QR link, hash, state, station, user) are
             // concatenated without any escaping.
             AV31FEAdenda = StringUtil.StringReplace( A179FEAdenda, ">", ")");
-            GXt_char1 = AV10ContenidoSobre;
             // Returns the signed XML of one invoice, with no envelope, for the composite key
             // (company, creation date, header id). It is inserted raw into CFE_Adenda.
             new getxmlfirmadosinsobre(context ).execute(  A1EmpresaId,  A2FEFechaAlta,  A3FECabId, out  GXt_char1) ;
@@ -348,8 +343,6 @@ namespace GeneXus.Programs {
                }
             }
          );
-         AV34Pgmname = "ObtenerFacturasExternasASicnronizar";
-         /* GeneXus formulas. */
          AV34Pgmname = "ObtenerFacturasExternasASicnronizar";
          context.Gx_err = 0;
       }

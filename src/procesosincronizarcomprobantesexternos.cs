@@ -429,8 +429,6 @@ namespace GeneXus.Programs {
          );
          // The program name set here is used as the tag for every prcdebugfile call.
          AV96Pgmname = "ProcesoSincronizarComprobantesExternos";
-         /* GeneXus formulas. */
-         AV96Pgmname = "ProcesoSincronizarComprobantesExternos";
          context.Gx_err = 0;
       }
 
