@@ -177,7 +177,7 @@ namespace GeneXus.Programs {
             new prcdebugfile(context ).execute(  AV34Pgmname, "FEFecha Alta") ;
             new prcdebugfile(context ).execute(  AV34Pgmname, context.localUtil.DToC( A2FEFechaAlta, 2, "/")) ;
             new prcdebugfile(context ).execute(  AV34Pgmname, "FECabId") ;
-            new prcdebugfile(context ).execute(  AV34Pgmname, StringUtil.Str( (decimal)(A3FECabId), 15, 0)) ;
+            new prcdebugfile(context ).execute(  AV34Pgmname, StringUtil.Str( A3FECabId, 15, 0)) ;
             if ( ( StringUtil.StrCmp(StringUtil.RTrim( A321FEFacturaIdUnico), "") == 0 ) || P00CD2_n321FEFacturaIdUnico[0] )
             {
                new prcdebugfile(context ).execute(  AV34Pgmname, "FEFacturaID Unico no esta asignado") ;
@@ -186,7 +186,7 @@ namespace GeneXus.Programs {
                // installation "7", a date rendering "05/03/21" and header id 42 give
                // "I:7F:05/03/21C:42". The column is Char(40), so a long installation id can push
                // the value past that width.
-               A321FEFacturaIdUnico = "I:" + StringUtil.Trim( A323EmpresaInstalacionID) + "F:" + StringUtil.Trim( context.localUtil.DToC( A2FEFechaAlta, 2, "/")) + "C:" + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0));
+               A321FEFacturaIdUnico = "I:" + StringUtil.Trim( A323EmpresaInstalacionID) + "F:" + StringUtil.Trim( context.localUtil.DToC( A2FEFechaAlta, 2, "/")) + "C:" + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0));
                n321FEFacturaIdUnico = false ;
                new prcdebugfile(context ).execute(  AV34Pgmname, "Se asigna ID Unico el siguiente valor :") ;
                new prcdebugfile(context ).execute(  AV34Pgmname, A321FEFacturaIdUnico) ;
@@ -223,12 +223,12 @@ namespace GeneXus.Programs {
             // This flag is always set to 1 earlier in the method, so FECabId is always written.
             if ( AV29SincronizarFECabId == 1 )
             {
-               AV10ContenidoSobre = AV10ContenidoSobre+"<FECabId>"+StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0))+"</FECabId>";
+               AV10ContenidoSobre = AV10ContenidoSobre+"<FECabId>"+StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0))+"</FECabId>";
             }
-            // FECAEFA uses the same date format as the id. SupertaTope is written as a single
+            // FECAEFA uses the same date format as the id. FESuperaTope is written as a single
             // digit (Str with length 1). A null date column was read as DateTime.MinValue, so it
             // is written as whatever DToC yields for that value.
-            AV10ContenidoSobre = AV10ContenidoSobre+"<FEQRLink>"+A259FEQRLink+"</FEQRLink><FEHASH>"+A231FEHash+"</FEHASH><FECAEFA>"+context.localUtil.DToC( A108FECAEFA, 2, "/")+"</FECAEFA><FESuperaTope>"+StringUtil.Str( (decimal)(A225FECabSuperaTope), 1, 0)+"</FESuperaTope><Estado>"+A103FECabEstadoFactura+"</Estado><ESTACION>"+A542FEFacturaEstacionTrabajo+"</ESTACION><USUARIO>"+A543FEFacturaUsuarioGenera+"</USUARIO></CFE_Adenda>";
+            AV10ContenidoSobre = AV10ContenidoSobre+"<FEQRLink>"+A259FEQRLink+"</FEQRLink><FEHASH>"+A231FEHash+"</FEHASH><FECAEFA>"+context.localUtil.DToC( A108FECAEFA, 2, "/")+"</FECAEFA><FESuperaTope>"+StringUtil.Str( A225FECabSuperaTope, 1, 0)+"</FESuperaTope><Estado>"+A103FECabEstadoFactura+"</Estado><ESTACION>"+A542FEFacturaEstacionTrabajo+"</ESTACION><USUARIO>"+A543FEFacturaUsuarioGenera+"</USUARIO></CFE_Adenda>";
             // The returned collection lists, in query order, the ids of the invoices placed in the
             // envelope. The caller can use it to match the server reply to rows. Entries are
             // appended to the collection the caller passed in, so ids from earlier calls remain.
@@ -286,7 +286,7 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         AV16FechaHoraActual = (DateTime)(DateTime.MinValue);
+         AV16FechaHoraActual = DateTime.MinValue;
          AV34Pgmname = "";
          P00CD2_A542FEFacturaEstacionTrabajo = new string[] {""} ;
          P00CD2_n542FEFacturaEstacionTrabajo = new bool[] {false} ;
